@@ -137,8 +137,6 @@
         &nbsp;</div>
 </div>
     <script language="javascript" type="text/javascript">
-<!--
         <%= script %> 
-//-->
     </script>
 </asp:Content>

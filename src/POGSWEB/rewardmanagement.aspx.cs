@@ -146,8 +146,8 @@ public partial class RewardManagement : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            if (int_lang == 2) script = "alert('ไม่สามารถทำการบันทึกได้" + ex.Message + "');";
-            else script = "alert('Cannot save data. Error " + ex.Message + "');";
+            if (int_lang == 2) script = "alert('ไม่สามารถทำการบันทึกได้" + HttpUtility.JavaScriptStringEncode(ex.Message) + "');";
+            else script = "alert('Cannot save data. Error " + HttpUtility.JavaScriptStringEncode(ex.Message) + "');";
         }
     }
 
@@ -221,7 +221,7 @@ public partial class RewardManagement : System.Web.UI.Page
     protected void GridReward_PageIndexChanging(object sender, GridViewPageEventArgs e)
     {
         GridReward.PageIndex = e.NewPageIndex;
-        showData(optionCmd);
+        DdlFillterData_SelectedIndexChanged(sender, e);
     }
 
 
