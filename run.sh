@@ -14,11 +14,12 @@ start() {
         DEBIAN_FRONTEND=noninteractive apt-get install -y $need
     fi
     dotnet build src/POSMySQL -nologo -v q
-    /etc/init.d/mariadb start
+    /etc/init.d/mariadb start > /tmp/pogs-mariadb.log 2>&1 < /dev/null
     mysql -e "CREATE DATABASE IF NOT EXISTS pogs; CREATE USER IF NOT EXISTS pogs IDENTIFIED BY 'pogs'; GRANT ALL ON pogs.* TO pogs"
     mysql pogs < db/pogs.sql
-    pgrep -f fastcgi-mono-server4 >/dev/null ||
-        nohup fastcgi-mono-server4 /applications=/:"$root/src/POGSWEB/" /socket=tcp:127.0.0.1:9000 > /tmp/pogs-mono.log 2>&1 &
+    if ! pgrep -f fastcgi-mono-server4 >/dev/null; then
+        nohup fastcgi-mono-server4 /applications=/:"$root/src/POGSWEB/" /socket=tcp:127.0.0.1:9000 > /tmp/pogs-mono.log 2>&1 < /dev/null &
+    fi
     nginx -c "$root/nginx.conf" -s reload 2>/dev/null || nginx -c "$root/nginx.conf"
     for i in $(seq 120); do
         curl -sf -o /dev/null http://127.0.0.1:8080/rewardmanagement.aspx && break
