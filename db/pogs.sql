@@ -20,3 +20,14 @@ CREATE TABLE IF NOT EXISTS rewardpointsetting (
   UpdateDate DATETIME NULL,
   UpdateBy INT NULL
 );
+
+CREATE TABLE IF NOT EXISTS branch (
+  BranchID INT NOT NULL PRIMARY KEY,
+  BranchName VARCHAR(100) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS rewardpointbranch (
+  RewardSettingID INT NOT NULL,
+  BranchID INT NOT NULL,
+  PRIMARY KEY (RewardSettingID, BranchID)
+);
