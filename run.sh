@@ -31,6 +31,6 @@ start() {
 
 case "$1" in
     start) start ;;
-    test) start && dotnet test tests ;;
+    test) start; dotnet test tests ;;
     *) echo "usage: ./run.sh start|test" >&2; exit 2 ;;
 esac
