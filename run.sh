@@ -17,9 +17,8 @@ start() {
     /etc/init.d/mariadb start > /tmp/pogs-mariadb.log 2>&1 < /dev/null
     mysql -e "CREATE DATABASE IF NOT EXISTS pogs; CREATE USER IF NOT EXISTS pogs IDENTIFIED BY 'pogs'; GRANT ALL ON pogs.* TO pogs"
     mysql pogs < db/pogs.sql
-    if ! pgrep -f fastcgi-mono-server4 >/dev/null; then
-        nohup fastcgi-mono-server4 /applications=/:"$root/src/POGSWEB/" /socket=tcp:127.0.0.1:9000 > /tmp/pogs-mono.log 2>&1 < /dev/null &
-    fi
+    pkill -f fastcgi-mono-server4 && sleep 2
+    nohup fastcgi-mono-server4 /applications=/:"$root/src/POGSWEB/" /socket=tcp:127.0.0.1:9000 > /tmp/pogs-mono.log 2>&1 < /dev/null &
     nginx -c "$root/nginx.conf" -s reload 2>/dev/null || nginx -c "$root/nginx.conf"
     for i in $(seq 120); do
         curl -sf -o /dev/null http://127.0.0.1:8080/rewardmanagement.aspx && break
