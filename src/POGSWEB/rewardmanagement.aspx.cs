@@ -98,7 +98,7 @@ public partial class RewardManagement : System.Web.UI.Page
         {
             if (!Convert.IsDBNull(dt.Rows[i]["EndPointTime"]))
             {
-                if (DateTime.Parse(dt.Rows[i]["EndPointTime"].ToString()) >= Convert.ToDateTime(DateTime.Today.ToString("dd/MM/yyyy", provider)))
+                if (DateTime.Parse(dt.Rows[i]["EndPointTime"].ToString()) >= DateTime.ParseExact(DateTime.Today.ToString("dd/MM/yyyy", provider), "dd/MM/yyyy", provider))
                 {
                     if (dt.Rows[i]["Activated"].ToString() == "0")
                         dt.Rows[i]["PictureURL"] = ResolveUrl("~/images/crossbl.gif");
@@ -235,15 +235,15 @@ public partial class RewardManagement : System.Web.UI.Page
             e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=currentcolor");
 
 
-            DateTime startDate = Convert.ToDateTime(e.Row.Cells[6].Text.ToString());
+            DateTime startDate = DateTime.ParseExact(e.Row.Cells[6].Text.ToString(), "dd-MM-yyyy", CultureInfo.CurrentCulture);
             e.Row.Cells[6].Text = startDate.ToString("dd/MM/yyyy", provider);
 
             if (e.Row.Cells[7].Text != "&nbsp;")
             {
-                DateTime endDate = Convert.ToDateTime(e.Row.Cells[7].Text.ToString());
+                DateTime endDate = DateTime.ParseExact(e.Row.Cells[7].Text.ToString(), "dd-MM-yyyy", CultureInfo.CurrentCulture);
                 e.Row.Cells[7].Text = endDate.ToString("dd/MM/yyyy", provider);
 
-                DateTime currentDate = Convert.ToDateTime(DateTime.Today.ToString("dd/MM/yyyy", provider));
+                DateTime currentDate = DateTime.ParseExact(DateTime.Today.ToString("dd/MM/yyyy", provider), "dd/MM/yyyy", provider);
 
 
 
