@@ -31,8 +31,8 @@ public partial class RewardManagement : System.Web.UI.Page
             Session.Remove("sql");
              
 
-            if (Request.QueryString["KeyID"] != null) ChengStatusActivate(Request.QueryString["KeyID"].ToString());
-            if (Request.QueryString["DeleteID"] != null) ChengStatusDelete(Request.QueryString["DeleteID"].ToString());
+            if (Request.QueryString["KeyID"] != null) ChengStatusActivate(Request.QueryString["KeyID"]);
+            if (Request.QueryString["DeleteID"] != null) ChengStatusDelete(Request.QueryString["DeleteID"]);
             
 
             getDdlRedeemType();
@@ -235,12 +235,12 @@ public partial class RewardManagement : System.Web.UI.Page
             e.Row.Attributes.Add("onmouseout", "this.style.backgroundColor=currentcolor");
 
 
-            DateTime startDate = DateTime.ParseExact(e.Row.Cells[6].Text.ToString(), "dd-MM-yyyy", CultureInfo.CurrentCulture);
+            DateTime startDate = DateTime.ParseExact(e.Row.Cells[6].Text, "dd-MM-yyyy", CultureInfo.CurrentCulture);
             e.Row.Cells[6].Text = startDate.ToString("dd/MM/yyyy", provider);
 
             if (e.Row.Cells[7].Text != "&nbsp;")
             {
-                DateTime endDate = DateTime.ParseExact(e.Row.Cells[7].Text.ToString(), "dd-MM-yyyy", CultureInfo.CurrentCulture);
+                DateTime endDate = DateTime.ParseExact(e.Row.Cells[7].Text, "dd-MM-yyyy", CultureInfo.CurrentCulture);
                 e.Row.Cells[7].Text = endDate.ToString("dd/MM/yyyy", provider);
 
                 DateTime currentDate = DateTime.ParseExact(DateTime.Today.ToString("dd/MM/yyyy", provider), "dd/MM/yyyy", provider);
