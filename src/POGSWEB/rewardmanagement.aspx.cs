@@ -98,7 +98,7 @@ public partial class RewardManagement : System.Web.UI.Page
         {
             if (!Convert.IsDBNull(dt.Rows[i]["EndPointTime"]))
             {
-                if (DateTime.Parse(dt.Rows[i]["EndPointTime"].ToString()) >= DateTime.ParseExact(DateTime.Today.ToString("dd/MM/yyyy", provider), "dd/MM/yyyy", provider))
+                if (DateTime.Parse(dt.Rows[i]["EndPointTime"].ToString()) >= DateTime.Today)
                 {
                     if (dt.Rows[i]["Activated"].ToString() == "0")
                         dt.Rows[i]["PictureURL"] = ResolveUrl("~/images/crossbl.gif");
@@ -243,7 +243,7 @@ public partial class RewardManagement : System.Web.UI.Page
                 DateTime endDate = DateTime.ParseExact(e.Row.Cells[7].Text, "dd-MM-yyyy", CultureInfo.CurrentCulture);
                 e.Row.Cells[7].Text = endDate.ToString("dd/MM/yyyy", provider);
 
-                DateTime currentDate = DateTime.ParseExact(DateTime.Today.ToString("dd/MM/yyyy", provider), "dd/MM/yyyy", provider);
+                DateTime currentDate = DateTime.Today;
 
 
 
